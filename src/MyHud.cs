@@ -63,7 +63,7 @@ public class MyHud : MonoBehaviour {
 		positions[4] = new Rect(position.xMin - (offset * 2), position.yMin, position.width, position.height);
 	}
 	
-	void StartFade(float newDuration)
+	public void StartFade(float newDuration)
 	{
 		fading = true;
 		fadeDuration = newDuration;

@@ -1,0 +1,61 @@
+/*
+ * Stand-in for UnityScript's runtime library (UnityScript.Lang), which no registry serves: the
+ * members that the scripts compiled from UnityScript call, handing on to Boo.Lang where it does
+ * the work.
+ */
+using System.Collections;
+using Boo.Lang.Runtime;
+
+namespace UnityScript.Lang
+{
+	/// <summary>UnityScript's growable list.</summary>
+	public class Array : CollectionBase
+	{
+		public object this[int index]
+		{
+			get { return InnerList[index]; }
+			set
+			{
+				while (InnerList.Count <= index)
+					InnerList.Add(null);
+				InnerList[index] = value;
+			}
+		}
+
+		public int length
+		{
+			get { return Count; }
+		}
+
+		public void push(object value)
+		{
+			InnerList.Add(value);
+		}
+
+		public void Push(object value)
+		{
+			push(value);
+		}
+
+		public static implicit operator Array(System.Array items)
+		{
+			Array array = new Array();
+			foreach (object item in items)
+				array.push(item);
+			return array;
+		}
+	}
+
+	public static class UnityRuntimeServices
+	{
+		public static object GetProperty(object target, string name)
+		{
+			return RuntimeServices.GetProperty(target, name);
+		}
+
+		public static IEnumerator GetEnumerator(object enumerable)
+		{
+			return RuntimeServices.GetEnumerable(enumerable).GetEnumerator();
+		}
+	}
+}
