@@ -62,10 +62,10 @@ namespace UnityEngine
 			copy.transform.parent = parent;
 			foreach (Component c in source.components)
 			{
-				Component field = copy.AddComponent(c.GetType());
+				Component copied = copy.AddComponent(c.GetType());
 				for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						f.SetValue(field, f.GetValue(c) is System.Array a ? a.Clone() : f.GetValue(c));
+						f.SetValue(copied, f.GetValue(c) is System.Array a ? a.Clone() : f.GetValue(c));
 			}
 			foreach (Transform child in source.transform.children)
 				Copy(child.gameObject, copy.transform, offset);

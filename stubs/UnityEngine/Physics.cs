@@ -125,7 +125,8 @@ namespace UnityEngine
 					if (Vector3.Distance(a.transform.position, b.transform.position) >= a.radius + b.radius
 						|| !(moving || (trigger && (a is CharacterController || b is CharacterController))))
 						continue;
-					bool fresh = now.Add((a, b)) && !touching.Contains((a, b));
+					now.Add((a, b));
+					bool fresh = !touching.Contains((a, b));
 					if (trigger)
 					{
 						if (fresh)
