@@ -74,7 +74,7 @@ namespace UnityEngine
 
 		static MonoBehaviour[] Scripts()
 		{
-			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
+			return Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>().ToArray();
 		}
 
 		static void Run(string methodName)
