@@ -17,11 +17,10 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool isPlaying;
 
-		/// <summary>Starts the clip unless it is already playing.</summary>
+		/// <summary>Starts the clip from its beginning, even when it is already playing.</summary>
 		public void Play()
 		{
-			if (!isPlaying)
-				Sound(clip);
+			Sound(clip);
 			isPlaying = true;
 		}
 
