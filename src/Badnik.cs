@@ -163,7 +163,8 @@ public class Badnik : MonoBehaviour
 	void Attack (){
 		attackTime++;
 		missions.UnderAttack();
-		audio.Play ();
+		if(!audio.isPlaying)
+			audio.Play ();
 		if(attackTime > attackDelay)
 		{
 			missions.TakeDamage(1);

@@ -168,6 +168,7 @@ public class LevelTests
 		Assert.InRange(strikes, 2, 4);
 		Assert.Equal(5 - strikes, level.missions.GetHealth());
 		Assert.InRange(Vector3.Distance(Pos(level.bot), Player), 0, 5);
+		Assert.InRange(Count("sound: buzz"), strikes, strikes + 1);
 	}
 
 	[Fact]
