@@ -10,7 +10,7 @@ public class WinZone : UnityEngine.MonoBehaviour
     {
     }
     
-    public virtual IEnumerator OnTriggerStay(Collider other)
+    public virtual IEnumerator OnTriggerEnter(Collider other)
     {
         if (other.tag == "Player")
         {
