@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [System.Serializable]
@@ -60,13 +59,12 @@ public class Missions4 : UnityEngine.MonoBehaviour
         return health;
     }
     
-    public virtual void TakeDamage(int i)
+    public virtual void TakeDamage(int damage)
     {
-        Missions4 mInstance = this;
-        health = checked(health - i);
+        health = checked(health - damage);
         if (health <= 0)
         { 
-            mInstance.EndCurrentMission(true);
+            EndCurrentMission(true);
             LoseEffects();
         }
     }
@@ -91,19 +89,17 @@ public class Missions4 : UnityEngine.MonoBehaviour
     
     private void EndCurrentMission(bool stopMusic)
     {
-        bool value = true;
         if (currentMission == null)
             return;
         currentMission.EndMission();
         currentMission = null;
-        if(stopMusic == value)
+        if(stopMusic)
             audio.Stop();
         health = 0;
     }
     
     public virtual bool StartMission(MissionStart m)
     {
-        Missions4 mInstance = this;
         bool returnvalue;
         if (m == currentMission)
         {
@@ -111,7 +107,7 @@ public class Missions4 : UnityEngine.MonoBehaviour
         }
         else
         {
-            mInstance.EndCurrentMission(false);
+            EndCurrentMission(false);
             currentMission = m;
             print("Starting new mission");
             if(!audio.isPlaying)
@@ -124,15 +120,10 @@ public class Missions4 : UnityEngine.MonoBehaviour
     
     public virtual void WinMission(MissionStart mission)
     {
-        Missions4 mInstance = this;
         bool isAlreadyWon = false;
-        System.Collections.IEnumerator iterator = UnityRuntimeServices.GetEnumerator(wonMissions);
-        while (iterator.MoveNext())
-        {
-            MissionStart m = ((MissionStart)(RuntimeServices.Coerce(iterator.Current, typeof(MissionStart))));
+        foreach (MissionStart m in wonMissions)
             if (m == mission)
                 isAlreadyWon = true;
-        }
         if (isAlreadyWon)
             print("you have already won this mission.");
         else
@@ -141,7 +132,7 @@ public class Missions4 : UnityEngine.MonoBehaviour
             print("mission completed!");
             UpdateWorldAfterWin();
         }
-        mInstance.EndCurrentMission(true);
+        EndCurrentMission(true);
     }
    
     public virtual void UpdateWorldAfterWin()
