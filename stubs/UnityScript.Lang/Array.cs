@@ -1,10 +1,8 @@
 /*
  * Stand-in for UnityScript's runtime library (UnityScript.Lang), which no registry serves: the
- * members that the scripts compiled from UnityScript call, handing on to Boo.Lang where it does
- * the work.
+ * members that the scripts compiled from UnityScript call.
  */
 using System.Collections;
-using Boo.Lang.Runtime;
 
 namespace UnityScript.Lang
 {
@@ -43,19 +41,6 @@ namespace UnityScript.Lang
 			foreach (object item in items)
 				array.push(item);
 			return array;
-		}
-	}
-
-	public static class UnityRuntimeServices
-	{
-		public static object GetProperty(object target, string name)
-		{
-			return RuntimeServices.GetProperty(target, name);
-		}
-
-		public static IEnumerator GetEnumerator(object enumerable)
-		{
-			return RuntimeServices.GetEnumerable(enumerable).GetEnumerator();
 		}
 	}
 }
