@@ -22,17 +22,16 @@ public class MissionStart : UnityEngine.MonoBehaviour
     
     public virtual void Start()
     {
-        MissionStart mInstance = this;
         print("start");
         if (missions == null)
         {
             print("1 time: Finding Missions object");
             missions = ((Missions4)(FindObjectOfType(typeof(Missions4))));
         }
-        if (RuntimeServices.EqualityOperator(availableNodes, null))
+        if (availableNodes == null)
         {
             print("1 time: Finding availableNodes");
-            availableNodes = ((Array)((System.Array)(FindObjectsOfType(typeof(PathNode)))));
+            availableNodes = FindObjectsOfType(typeof(PathNode));
         }
         if (creatures == null)
         {
@@ -45,7 +44,7 @@ public class MissionStart : UnityEngine.MonoBehaviour
             ring = ((LevitationRing)(FindObjectOfType(typeof(LevitationRing))));
         }
         myPathNodes = new Array();
-        while (mInstance.findNextPathNode())
+        while (findNextPathNode())
         {}
         print("Mission " + myNumber + " has " + myPathNodes.length + " availableNodes");
         PathNode lastNode = ((PathNode)(myPathNodes[checked(myPathNodes.length - 1)]));
@@ -57,12 +56,12 @@ public class MissionStart : UnityEngine.MonoBehaviour
     
     private void addTrailSegment(Vector3 start, Vector3 end)
     {
-        string node = null;
+        string pathName;
         if (isComplete && !(isActive))
-            node = "CompletePath";
+            pathName = "CompletePath";
         else
-            node = "ActivePath";
-        LineRenderer pathSegment = ((LineRenderer)(Instantiate(missions.transform.Find(node).GetComponent(typeof(LineRenderer)))));
+            pathName = "ActivePath";
+        LineRenderer pathSegment = ((LineRenderer)(Instantiate(missions.transform.Find(pathName).GetComponent(typeof(LineRenderer)))));
         pathSegment.transform.parent = transform;
         pathSegment.useWorldSpace = true;
         pathSegment.SetVertexCount(2);
@@ -73,7 +72,7 @@ public class MissionStart : UnityEngine.MonoBehaviour
     
     private bool findNextPathNode()
     {
-        Vector3 endPos = default(Vector3);
+        Vector3 endPos;
         if (myPathNodes.length == 0)
             endPos = transform.position;
         else
@@ -85,11 +84,10 @@ public class MissionStart : UnityEngine.MonoBehaviour
         }
         int minDist = maxPathDistance;
         int minPath = -1;
-        int i;
-        for (i = 0; i < availableNodes.length; i = checked(i + 1))
+        for (int i = 0; i < availableNodes.length; i = checked(i + 1))
         {
             PathNode candidate = ((PathNode)(availableNodes[i]));
-            if (myPathGroup == null || RuntimeServices.EqualityOperator(candidate.transform.parent, myPathGroup))
+            if (myPathGroup == null || candidate.transform.parent == myPathGroup)
             {
                 int dist = RuntimeServices.UnboxInt32((endPos - candidate.transform.position).magnitude);
                 if (dist < minDist)
@@ -105,7 +103,7 @@ public class MissionStart : UnityEngine.MonoBehaviour
             myPathGroup = nearest.transform.parent;
             nearest.transform.parent = transform;
             myPathNodes.Push(nearest);
-            ((System.Collections.CollectionBase)(availableNodes)).RemoveAt(minPath);
+            availableNodes.RemoveAt(minPath);
             return true;
         }
         return false;
@@ -122,7 +120,6 @@ public class MissionStart : UnityEngine.MonoBehaviour
    
     public virtual void StartMission()
     {
-        MissionStart thisMission = this;
         if (isComplete)
             BroadcastMessage("CleanUp", null, SendMessageOptions.DontRequireReceiver);
         isActive = true;
@@ -130,15 +127,14 @@ public class MissionStart : UnityEngine.MonoBehaviour
         BroadcastMessage("StartEvent", null, SendMessageOptions.DontRequireReceiver);
         myMissionEnd.StartEvent();
         trails = new Array();
-        thisMission.addTrailSegment(transform.position, ((PathNode)(myPathNodes[0])).transform.position);
+        addTrailSegment(transform.position, ((PathNode)(myPathNodes[0])).transform.position);
         
         for (int i = 0; i < checked(myPathNodes.length - 1); i = checked(i + 1))
-            thisMission.addTrailSegment(((PathNode)(myPathNodes[i])).transform.position, ((PathNode)(myPathNodes[checked(i + 1)])).transform.position);
+            addTrailSegment(((PathNode)(myPathNodes[i])).transform.position, ((PathNode)(myPathNodes[checked(i + 1)])).transform.position);
     }
     
     public virtual void EndMission()
     {
-        MissionStart thisMission = this;
         print("Ending mission");
         isActive = false;
         BroadcastMessage("CleanUp", null, SendMessageOptions.DontRequireReceiver);
@@ -146,10 +142,10 @@ public class MissionStart : UnityEngine.MonoBehaviour
         if (isComplete)
         {
             trails = new Array();
-            thisMission.addTrailSegment(transform.position, ((PathNode)(myPathNodes[0])).transform.position);
+            addTrailSegment(transform.position, ((PathNode)(myPathNodes[0])).transform.position);
             for (int i = 0; i < checked(myPathNodes.length - 1); i = checked(i + 1))
-                thisMission.addTrailSegment(((PathNode)(myPathNodes[i])).transform.position, ((PathNode)(myPathNodes[checked(i + 1)])).transform.position);
-            thisMission.addTrailSegment(((PathNode)(myPathNodes[checked(myPathNodes.length - 1)])).transform.position, ring.beamPoint.transform.position);
+                addTrailSegment(((PathNode)(myPathNodes[i])).transform.position, ((PathNode)(myPathNodes[checked(i + 1)])).transform.position);
+            addTrailSegment(((PathNode)(myPathNodes[checked(myPathNodes.length - 1)])).transform.position, ring.beamPoint.transform.position);
         }
     }
     
