@@ -14,9 +14,7 @@ public class LevitationZone : UnityEngine.MonoBehaviour
     
     public virtual void OnTriggerStay(Collider other)
     {
-        if (!(poweredUp))
-            ;
-        else
+        if (poweredUp)
         {
             if (other.attachedRigidbody != null)
                 other.attachedRigidbody.AddForce(Vector3.up * 10);
@@ -24,10 +22,10 @@ public class LevitationZone : UnityEngine.MonoBehaviour
             {
                 if (other.tag == "Player")
                 {
-                    CharacterController motor = ((CharacterController)(other.GetComponent(typeof(CharacterController))));
-                    motor.Move(Vector3.up * 0.1f);
-                    CharacterMotor second_motor = ((CharacterMotor)(other.GetComponent(typeof(CharacterMotor))));
-                    second_motor.ignoreGravity = 2;
+                    CharacterController controller = ((CharacterController)(other.GetComponent(typeof(CharacterController))));
+                    controller.Move(Vector3.up * 0.1f);
+                    CharacterMotor motor = ((CharacterMotor)(other.GetComponent(typeof(CharacterMotor))));
+                    motor.ignoreGravity = 2;
                 }
             }
         }
