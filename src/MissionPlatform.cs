@@ -39,9 +39,7 @@ public class MissionPlatform : UnityEngine.MonoBehaviour
     
     public virtual void FixedUpdate()
     {
-        if (!(isAwake))
-            ;
-        else
+        if (isAwake)
         {
             if (framesMovedSoFar < moveFrames)
             {
