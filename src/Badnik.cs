@@ -54,7 +54,6 @@ public class Badnik : MonoBehaviour
 		if(losMask == 0)
 			losMask = 1;
 		speed = defaultSpeed;
-		AudioSource source = new AudioSource();
 	}
 	
 	void OnCollisionEnter(Collision collision)

@@ -22,7 +22,7 @@ public class SpinningPlatform : UnityEngine.MonoBehaviour
     {
         if (missions == null)
             missions = ((Missions4)(FindObjectOfType(typeof(Missions4))));
-        defaultRotation = new Quaternion(transform.rotation.x, transform.rotation.y, transform.rotation.z, transform.rotation.w);
+        defaultRotation = transform.rotation;
     }
     
     public virtual void Update()
@@ -50,7 +50,7 @@ public class SpinningPlatform : UnityEngine.MonoBehaviour
             isAwake = false;
             isWaking = false;
             wakingTimer = 0;
-            transform.rotation = new Quaternion(defaultRotation.x, defaultRotation.y, defaultRotation.z, defaultRotation.w);
+            transform.rotation = defaultRotation;
         }
     }
     
